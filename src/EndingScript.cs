@@ -51,9 +51,8 @@ public class EndingScript : MonoBehaviour {
 		if(finished && showContinueText){
 			if(progress2 < finishedStr.Length)
 				progress2++;
-			// The prompt clamp uses the page length, so on a page shorter than the prompt the
-			// prompt is only partly revealed.
-			textUiContinue.text = finishedStr.Insert(Mathf.Clamp(Mathf.FloorToInt(progress2), 0, welcomeText[iteration].Length), "<color=black>");
+			// The prompt is revealed up to its own length, whatever the page's length.
+			textUiContinue.text = finishedStr.Insert(Mathf.Clamp(Mathf.FloorToInt(progress2), 0, finishedStr.Length), "<color=black>");
 			textUiContinue.text = textUiContinue.text.Insert(textUiContinue.text.Length, "</color>");
 		}
 

@@ -108,8 +108,10 @@ public class EventManagerScript : _Mono {
 		if(!isDestroyed)
 		{
 		Globals.gamePlayManagerScript.eventFinished++;
-		if(goodMessage.Length != 0)
+		if(goodMessage.Length != 0){
 			Globals.gamePlayManagerScript.eventStrings.Add(goodMessage);
+			Globals.successMessageManagerScript.AddMessage(startYear, startMonth, Mathf.RoundToInt(forecastMonths), goodMessage);
+		}
 		// Finishing the second event ends the tutorial and jumps the calendar to July 2018.
 		if(Globals.gamePlayManagerScript.eventFinished == 2){
 				Globals.gamePlayManagerScript.TutorialReady("GOOD_LUCK");
@@ -136,10 +138,12 @@ public class EventManagerScript : _Mono {
 	}
 
 	public void Failure(){
+		// Like Victory, does nothing for an event that is already finished.
+		if(isDestroyed)
+			return;
 		if(badMessage.Length != 0)
 		Globals.gamePlayManagerScript.eventStrings.Add(badMessage);
 		Globals.gamePlayManagerScript.eventFinished++;
-		// Unlike Victory, the counting and fail marker run even if the event was already removed.
 		if(Globals.gamePlayManagerScript.eventFinished == 2){
 				Globals.gamePlayManagerScript.TutorialReady("GOOD_LUCK");
 				Globals.gamePlayManagerScript.TutorialShow("GOOD_LUCK");
