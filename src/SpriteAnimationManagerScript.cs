@@ -13,8 +13,9 @@ public class SpriteAnimationManagerScript : _Mono {
 
 	void Start () {
 		// An object with animations shows its first one until told otherwise.
-		if(current == null && GetComponent<SpriteAnimationScript>() != null)
-			PlayAnimation(GetComponent<SpriteAnimationScript>().animationName);
+		SpriteAnimationScript first = GetComponent<SpriteAnimationScript>();
+		if(current == null && first != null)
+			PlayAnimation(first.animationName);
 	}
 
 	/// <summary>

@@ -247,7 +247,7 @@ namespace UnityEngine
 		public static bool quit;
 		public static event Action update;
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static List<GameObject> doomed = new List<GameObject>();
 		internal static string pending;
 
@@ -297,7 +297,7 @@ namespace UnityEngine
 
 		static void Call(MonoBehaviour b, string name)
 		{
-			string key = b.GetType().FullName + "." + name;
+			(Type, string) key = (b.GetType(), name);
 			if (!methods.ContainsKey(key))
 			{
 				MethodInfo found = null;
