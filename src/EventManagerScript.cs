@@ -149,7 +149,7 @@ public class EventManagerScript : _Mono {
 				Globals.gamePlayManagerScript.TutorialShow("GOOD_LUCK");
 				Globals.gamePlayManagerScript.inTutorialPauseDuration = false;
 				Globals.gamePlayManagerScript.month = 7;
-				Globals.gamePlayManagerScript.year = 2022;
+				Globals.gamePlayManagerScript.year = 2018;
 		}
 				
 		Globals.PlayOneShot(failSound);

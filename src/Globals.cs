@@ -63,6 +63,7 @@ public static class Globals
         AudioSource source = gObject.AddComponent<AudioSource>();
         source.volume = 0.5f;
         source.PlayOneShot(ac);
+        GameObject.Destroy(gObject, ac.length);
     }
 
 

@@ -44,6 +44,7 @@ public class ScrollingTextScript : _Mono {
             menuText.text = _fullText.Insert(Mathf.FloorToInt(i), "<color=black>");
             menuText.text = menuText.text.Insert(menuText.text.Length, "</color>");
             int size = menuText.text.IndexOf('\n');
+            if (size < 0) size = _fullText.Length;
             menuText.text = menuText.text.Insert(Mathf.Min(size, Mathf.FloorToInt(i)), "</size>");
             menuText.text = menuText.text.Insert(0, "<size=13>");
         }
@@ -68,8 +69,9 @@ public class ScrollingTextScript : _Mono {
         if (!textFinished() && !Globals.gamePlayManagerScript.paused)
         {
             // Reveals 30 characters per second.
+            int typed = Mathf.FloorToInt(i / 3);
             i += Time.deltaTime * 30;
-            if(i % 3 == 0)
+            if(Mathf.FloorToInt(i / 3) != typed)
             {
                 this.gameObject.GetComponent<AudioSource>().Play();
             }
@@ -78,6 +80,7 @@ public class ScrollingTextScript : _Mono {
                 menuText.text = _fullText.Insert(Mathf.Clamp(Mathf.FloorToInt(i), 0, _fullText.Length), "<color=black>");
                 menuText.text = menuText.text.Insert(menuText.text.Length, "</color>");
                 int size = menuText.text.IndexOf('\n');
+                if (size < 0) size = _fullText.Length;
                 menuText.text = menuText.text.Insert(Mathf.Min(size, Mathf.FloorToInt(i)), "</size>");
                 menuText.text = menuText.text.Insert(0, "<size=13>");
             }

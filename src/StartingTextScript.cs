@@ -53,13 +53,13 @@ public class StartingTextScript : _Mono
 
         // A left click loads "Main" and a right click loads "About". The load waits 0.7 s so the
         // click sound can play.
-        if (Input.GetMouseButtonDown(0) && !clicked)
+        if (Input.GetMouseButtonDown(0) && !clicked && !rclicked)
         {
             clicked = true;
             this.gameObject.GetComponent<AudioSource>().Play();
         }
 
-        if (Input.GetMouseButtonDown(1) && !clicked)
+        if (Input.GetMouseButtonDown(1) && !clicked && !rclicked)
         {
             rclicked = true;
             this.gameObject.GetComponent<AudioSource>().Play();

@@ -105,7 +105,10 @@ namespace UnityEngine
 		public Material material = new Material();
 	}
 
-	public class AudioClip : Object { }
+	public class AudioClip : Object
+	{
+		public float length;
+	}
 
 	public class AudioSource : Component
 	{

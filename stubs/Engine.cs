@@ -72,6 +72,8 @@ namespace UnityEngine
 		// Takes effect at the end of the frame.
 		public static void Destroy(Object obj) { Engine.doomed.Add((GameObject) obj); }
 
+		public static void Destroy(Object obj, float t) { DG.Tweening.DOTween.Sequence().AppendInterval(t).AppendCallback(() => Destroy(obj)); }
+
 		public static void DestroyObject(Object obj) { Destroy(obj); }
 
 		public static Object[] FindObjectsOfType(Type type)

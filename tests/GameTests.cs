@@ -186,7 +186,7 @@ public class GameTests
 		EventManagerScript second = game.events[1];
 		Vector2 cell = second.xy;
 		Play.Run(() => second == null);
-		Assert.Equal(1, game.victories);
+		Assert.Equal((1, 2018, 7), (game.victories, game.year, game.month));
 		Assert.Contains("The wetlands dried out, and the marsh birds never came back.", game.eventStrings);
 		GameObject marker = GameObject.Find("FailMarker");
 		Assert.Equal(cell, (Vector2) marker.transform.position);
@@ -258,6 +258,13 @@ public class GameTests
 		Play.Do("click 0.5 0.5", "wait 0.1");
 		Assert.Equal("", Play.Text("MenuText"));
 		Assert.Equal(0f, Play.Get<SpriteRenderer>("Menu").color.a);
+
+		first.description = "Heat wave ahead.";
+		first.eventDescriptionFinished = false;
+		Play.Do("click 4.5 4.5", "wait 1");
+		Assert.Equal("<size=13>Heat wave ahead.</size><color=black></color>", Play.Text("MenuText"));
+		Play.Do("click 0.5 0.5", "click 4.5 4.5");
+		Assert.Equal("<size=13>Heat wave ahead.</size><color=black></color>", Play.Text("MenuText"));
 	}
 
 	[Fact]
