@@ -35,7 +35,7 @@ public class CharacterManagerScript : _Mono {
 		if(!Globals.gamePlayManagerScript.paused && calledUpon && Globals.gamePlayManagerScript.year == firstYear && Globals.gamePlayManagerScript.month == firstMonth && !hasStarted){
 			x = startingX + 0.5f;
 			y = startingY + 0.5f;
-			GameObject go = (GameObject) Instantiate(wsPrefab);
+			GameObject go = Instantiate(wsPrefab);
 			go.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = Globals.newStyle ? newStyleSprite : welcomeSprite;
 			go.GetComponent<WelcomeScript>().welcomeText = welcome;
 			gameObject.GetComponent<AudioSource>().Play();

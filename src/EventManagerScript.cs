@@ -153,7 +153,7 @@ public class EventManagerScript : _Mono {
 		}
 				
 		Globals.PlayOneShot(failSound);
-		GameObject go = (GameObject) Instantiate(failPrefab);
+		GameObject go = Instantiate(failPrefab);
 		// The fail marker is placed where the event stood.
 		_Mono failString = go.AddComponent<_Mono>();
 		failString.xy = xy;

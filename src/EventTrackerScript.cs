@@ -92,7 +92,7 @@ public class EventTrackerScript : MonoBehaviour {
 					Debug.Log("Bad message: " + badMessage);
 			}
 
-			GameObject go = (GameObject) Instantiate(eventPrefab);
+			GameObject go = Instantiate(eventPrefab);
 			EventManagerScript ems = go.GetComponent<EventManagerScript> ();
 			ems.startX = intloc[0];
 			ems.startY = intloc[1];
